@@ -41,7 +41,7 @@ public static class Play
             new("keyboard icon E", default, keyboardIcon),
             new("gamepad icon West", default, gamepadIcon),
         ];
-        player.groundCheck = player.transform;
+        player.groundCheck = player.transform; // its center stands 0.15 above the floor
         return index == 1
             ? new("lowerInsideShip", [.. deck, new("Bed", new(-6, 1, 0), Trigger(), bed), new("Day label", default, label, new daysCounter { bedEnterScript = bed, textBed = label })])
             : new("upperInsideShip", deck);
@@ -71,6 +71,7 @@ public static class Play
             SceneManager.GetActiveScene().objects.FirstOrDefault(o => o.name == name)?.GetComponent<Button>()?.onClick.Invoke();
         else if (player)
         {
+            // A new scene's player gets Move again for keys still held, as a value action does.
             if (player != lastPlayer) (lastPlayer, moveX) = (player, 0);
             var pressed = keys.Except(held);
             if (On(pressed, "a d space e")) player.Keyboard(new(true));

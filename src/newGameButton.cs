@@ -23,6 +23,6 @@ public class newGameButton : MonoBehaviour
     void TaskOnClick()
     {
         // Build index 1 is the same scene the elevator loads when leaving the upper deck.
-        SceneManager.LoadScene((1));
+        SceneManager.LoadScene(1);
     }
 }

@@ -25,6 +25,6 @@ public class newGameTwice : MonoBehaviour
     // This function will be called when the button is clicked
     void TaskOnClick()
     {
-        SceneManager.LoadScene((1));
+        SceneManager.LoadScene(1);
     }
 }

@@ -27,7 +27,7 @@ public static class Play
                 new GameObject("NewGameAgain", default, newGameAgain, new newGameTwice { newGameAgain = newGameAgain }),
                 new GameObject("Quit", default, quit, new quitButton { quit = quit }));
         }
-        var player = new playerController { moveSpeed = 3, jumpPower = 8, groundLawyer = 1 << ground };
+        var player = new playerController { moveSpeed = 3, jumpPower = 8, groundLayer = 1 << ground };
         var bed = new bedEnter { playerControllerScript = player };
         TMP_Text prompt = new() { text = "Ride the elevator" }, label = new();
         Image keyboardIcon = new(), gamepadIcon = new();

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.InputSystem;
 using UnityEngine.UI;
+using UnityEngine.Serialization;
 
 public class playerController : MonoBehaviour
 {
@@ -14,7 +15,7 @@ public class playerController : MonoBehaviour
     public float jumpPower;
 
     [Header("Ground Control")] public Transform groundCheck;
-    public LayerMask groundLawyer;
+    [FormerlySerializedAs("groundLawyer")] public LayerMask groundLayer;
     public float groundCheckRadius = 0.2f;
     public bool isGrounded;
 
@@ -43,7 +44,7 @@ public class playerController : MonoBehaviour
         // Only x comes from input; y is kept so gravity and jumps are not overwritten.
         rb.linearVelocity = new Vector2(horizontalMovement * moveSpeed, rb.linearVelocity.y);
         // Ground state is sampled in Update, so Jump uses the value from the latest frame.
-        isGrounded = Physics2D.OverlapCircle(groundCheck.position, groundCheckRadius, groundLawyer);
+        isGrounded = Physics2D.OverlapCircle(groundCheck.position, groundCheckRadius, groundLayer);
     }
 
     public void Move(InputAction.CallbackContext context)

@@ -181,6 +181,14 @@ namespace UnityEngine.SceneManagement
     }
 }
 
+namespace UnityEngine.Serialization
+{
+    public class FormerlySerializedAsAttribute(string oldName) : Attribute
+    {
+        public string oldName = oldName;
+    }
+}
+
 namespace UnityEngine.UI
 {
     public class Button : Behaviour
